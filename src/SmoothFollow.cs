@@ -25,11 +25,11 @@ public class SmoothFollow : MonoBehaviour {
 	{
 
 		transform = gameObject.transform;
-		// A GameObject named "player0" plus main.selectedCar must exist, or .transform throws.
-		// Distance and height below come from the selectedCar pref instead.
-		target = GameObject.Find ("player0" + main.selectedCar).transform;
+		// The active truck is named "player" plus main.selectedCar, or .transform throws.
+		// Distance and height below come from the selectedcar pref that main saves.
+		target = GameObject.Find ("player" + main.selectedCar).transform;
 		// Every case sets 10 and 5. Any other value keeps the inspector values.
-		switch (PlayerPrefs.GetInt ("selectedCar")) {
+		switch (PlayerPrefs.GetInt ("selectedcar")) {
 		case 0:
 			distance = 10f;
 			height = 5f;

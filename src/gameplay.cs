@@ -138,7 +138,7 @@ public class gameplay : MonoBehaviour {
     }
 	private void startGame()
 	{
-		(Camera.main.GetComponent<WorkShopCamera>()).enabled=true;
+		(Camera.main.GetComponent<SmoothFollow>()).enabled=true;
        _vehicle.GetComponent<AudioSource>().Play();
         iTween.ScaleTo(ObjControls.Allbtn, iTween.Hash("x", 1, "y", 1, "time", 0.1f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "islocal", true));
         // Clearing isCountDown here is what lets Update stop returning early.
