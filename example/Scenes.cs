@@ -206,7 +206,10 @@ public static class Scenes
         g.goBurnTruck = Obj("BurnTruck");
         g.goBurnTruck.AddComponent<Rigidbody>();
         foreach (string axle in new[] { "BackWheel", "ForwardWheel" })
-            foreach (string wheel in new[] { "wh1", "wh2" }) Obj(wheel, Obj(axle, g.goBurnTruck)).AddComponent<Rigidbody>();
+        {
+            GameObject wheels = Obj(axle, g.goBurnTruck);
+            foreach (string wheel in new[] { "wh1", "wh2" }) Obj(wheel, wheels).AddComponent<Rigidbody>();
+        }
         g.goBurnTruck.SetActive(false);
 
         var popupButtons = new List<ObserverCollider>();

@@ -37,9 +37,13 @@ public abstract class Play : IDisposable
         foreach (KeyValuePair<FieldInfo, object> field in initial) field.Key.SetValue(null, Copy(field.Value));
         Console.SetOut(output);
         Player.Start();
+        Engine.Run(0);
     }
 
     public void Dispose() { Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true }); }
+
+    /// <summary>All that the run has printed.</summary>
+    protected string Printed { get { return output.ToString(); } }
 
     /// <summary>Runs the commands, a frame after each, and returns what they printed; no script may throw.</summary>
     protected string Do(params string[] commands)
