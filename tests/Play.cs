@@ -40,12 +40,17 @@ public abstract class Play : IDisposable
         Engine.Run(0);
     }
 
-    public void Dispose() { Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true }); }
+    /// <summary>No script may throw in a test.</summary>
+    public void Dispose()
+    {
+        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+        Assert.DoesNotContain("Exception", output.ToString());
+    }
 
     /// <summary>All that the run has printed.</summary>
     protected string Printed { get { return output.ToString(); } }
 
-    /// <summary>Runs the commands, a frame after each, and returns what they printed; no script may throw.</summary>
+    /// <summary>Runs the commands, a frame after each, and returns what they printed.</summary>
     protected string Do(params string[] commands)
     {
         int from = output.GetStringBuilder().Length;
@@ -54,9 +59,7 @@ public abstract class Play : IDisposable
             Player.Execute(command);
             Engine.Run(0);
         }
-        string printed = output.ToString().Substring(from);
-        Assert.DoesNotContain("Exception", printed);
-        return printed;
+        return output.ToString().Substring(from);
     }
 
     /// <summary>Opens the gameplay scene as the menu's level tap does, then runs the commands.</summary>
