@@ -39,7 +39,11 @@ public static class Player
                 else
                     Contact(arg, "OnCollisionEnter", 0);
                 break;
-            case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+            case "wait":
+                float seconds;
+                if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) Engine.Run(seconds);
+                else Console.WriteLine("wait SECONDS, e.g. wait 1.5");
+                break;
             case "show": Show(); break;
             case "look": Look(arg); break;
             case "quit": Engine.quit = true; break;
@@ -67,8 +71,8 @@ public static class Player
         if (other.GetComponent<Collider>() != null && !other.GetComponent<Collider>().enabled) { Console.WriteLine("'" + name + "' can't be met now"); return; }
         if (message == "OnCollisionEnter")
         {
-            truck.SendMessage(message, new Collision { gameObject = other, collider = other.GetComponent<Collider>(), rigidbody = other.GetComponent<Rigidbody>(), relativeVelocity = new Vector3(speed, 0, 0) });
-            other.SendMessage(message, new Collision { gameObject = truck, collider = truck.GetComponent<Collider>(), rigidbody = truck.GetComponent<Rigidbody>(), relativeVelocity = new Vector3(-speed, 0, 0) });
+            truck.SendMessage(message, new Collision { gameObject = other, rigidbody = other.GetComponent<Rigidbody>(), relativeVelocity = new Vector3(speed, 0, 0) });
+            other.SendMessage(message, new Collision { gameObject = truck, rigidbody = truck.GetComponent<Rigidbody>(), relativeVelocity = new Vector3(-speed, 0, 0) });
         }
         else
         {
@@ -136,7 +140,10 @@ public static class Player
                 line += " " + f.Name + "=" + Format(f.GetValue(c));
             foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
                 if (p.DeclaringType.Assembly == typeof(main).Assembly && p.PropertyType.IsValueType && p.CanRead)
-                    line += " " + p.Name + "=" + Format(p.GetValue(c));
+                {
+                    try { line += " " + p.Name + "=" + Format(p.GetValue(c)); }
+                    catch (TargetInvocationException) { line += " " + p.Name + "=?"; }
+                }
             Console.WriteLine(line);
         }
     }

@@ -25,7 +25,7 @@ public class SmoothFollow : MonoBehaviour {
 	{
 
 		transform = gameObject.transform;
-		// The active truck is named "player" plus main.selectedCar, or .transform throws.
+		// The truck named "player" plus main.selectedCar must be active, or .transform throws.
 		// Distance and height below come from the selectedcar pref that main saves.
 		target = GameObject.Find ("player" + main.selectedCar).transform;
 		// Every case sets 10 and 5. Any other value keeps the inspector values.

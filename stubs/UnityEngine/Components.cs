@@ -46,7 +46,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
         public Rigidbody rigidbody;
         public Vector3 relativeVelocity;
     }
