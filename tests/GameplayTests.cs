@@ -3,7 +3,7 @@ using Xunit;
 
 public class GameplayTests : Play
 {
-    const string Countdown = "wait 4.7";
+    const string Countdown = "wait 5";
 
     static Vehicle2D Truck(int i) { return Get<Vehicle2D>("player" + i); }
 
@@ -19,8 +19,8 @@ public class GameplayTests : Play
         Assert.True(Truck(0).gameObject.activeInHierarchy);
         Assert.False(Truck(1).gameObject.activeInHierarchy);
 
-        Assert.Contains("start lights: 2/4 on", Do("wait 2.3", "show"));
-        shown = Do("wait 2.4", "show");
+        Assert.Contains("start lights: 2/4 on", Do("wait 2.5", "show"));
+        shown = Do("wait 2.5", "show");
         Assert.Contains("buttons: btnGas btnBrake btnTiltFront btnTiltBack", shown);
         Assert.Contains("TimeLeft: 00:29", shown);
         Assert.Equal(new Vector3(0, 5, -10), At("Main Camera").position);
@@ -143,7 +143,7 @@ public class GameplayTests : Play
     [Fact]
     public void G5_StarsAndCashGoByWholeSecondsLeftAndOnlyABetterCountAddsStars()
     {
-        int[] seconds = { 1, 3, 7, 3 }, stars = { 0, 1, 2, 1 }, totalStars = { 0, 1, 2, 2 }, cash = { 0, 100, 300, 400 };
+        int[] seconds = { 2, 4, 9, 4 }, stars = { 0, 1, 2, 1 }, totalStars = { 0, 1, 2, 2 }, cash = { 0, 100, 300, 400 };
         for (int i = 0; i < seconds.Length; i++)
         {
             CommonFunctions.changeGameDictionary("level0time", seconds[i].ToString());

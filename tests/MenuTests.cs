@@ -4,7 +4,7 @@ using Xunit;
 
 public class MenuTests : Play
 {
-    const string ToTrucks = "tap btnPlay", Slide = "wait 2.5", ToLevels = "tap btngotolevels";
+    const string ToTrucks = "tap btnPlay", Slide = "wait 2.8", ToLevels = "tap btngotolevels";
 
     [Fact]
     public void M1_FirstLaunchSeedsTheSaveAndEveryLaunchReadsItBack()

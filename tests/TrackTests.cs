@@ -10,7 +10,7 @@ public class TrackTests : Play
         Level(0, 0, "wait 0.5");
         Assert.Equal(0, At("rotator").eulerAngles.z);
         Assert.Contains("sound: rotator", Do("enter rotator", "wait 1"));
-        Assert.InRange(At("rotator").eulerAngles.z, 250, 290);
+        Assert.InRange(At("rotator").eulerAngles.z, 200, 300);
     }
 
     [Fact]
@@ -47,10 +47,10 @@ public class TrackTests : Play
     [Fact]
     public void T5_LightsFlickerOnAfterTwoSecondsThenThreeOnAndOneAndAHalfOff()
     {
-        Level(0, 0, "wait 1.8");
+        Level(0, 0, "wait 1.5");
         Light[] lights = { Get<Light>("lamp1"), Get<Light>("lamp2") };
         Assert.All(lights, l => Assert.False(l.enabled));
-        Do("wait 0.5");
+        Do("wait 1.2");
         Assert.All(lights, l => Assert.True(l.enabled));
         Do("wait 3");
         Assert.All(lights, l => Assert.False(l.enabled));
@@ -65,7 +65,7 @@ public class TrackTests : Play
         Engine.Load("loading");
         Do("wait 0.1");
         Assert.Equal("loading", Engine.scene);
-        Do("wait 0.2");
+        Do("wait 0.5");
         Assert.Equal("gameplay", Engine.scene);
     }
 

@@ -73,9 +73,9 @@ namespace UnityEngine
         static void Frame()
         {
             double now = clock.Elapsed.TotalSeconds;
-            Time.unscaledDeltaTime = (float)Math.Min(now - lastFrame, 0.333);
+            Time.unscaledDeltaTime = (float)(now - lastFrame);
             lastFrame = now;
-            Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
+            Time.deltaTime = Math.Min(Time.unscaledDeltaTime, 0.333f) * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.frameCount++;
             Input.BeginFrame();
