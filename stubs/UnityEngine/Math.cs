@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public override string ToString() { return string.Format("({0:0.##}, {1:0.##})", x, y); }
+        public override string ToString() { return string.Format("({0}, {1})", Mathf.Round2(x), Mathf.Round2(y)); }
     }
 
     public struct Vector3
@@ -39,7 +39,7 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector3 ClampMagnitude(Vector3 v, float max) { return v.magnitude > max ? v.normalized * max : v; }
-        public override string ToString() { return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
+        public override string ToString() { return string.Format("({0}, {1}, {2})", Mathf.Round2(x), Mathf.Round2(y), Mathf.Round2(z)); }
     }
 
     public struct Quaternion
@@ -107,6 +107,8 @@ namespace UnityEngine
             return a + delta * Clamp01(t);
         }
         public static float Sin(float f) { return (float)Math.Sin(f); }
+        // Two decimals, without a negative zero, for printing.
+        internal static float Round2(float f) { return (float)Math.Round(f, 2) + 0f; }
     }
 
     public static class Random
