@@ -151,6 +151,10 @@ public class main : MonoBehaviour {
         
         
     }
+
+    void OnDestroy() {
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+    }
    
 	// Update is called once per frame
 	void Update () {
@@ -238,6 +242,7 @@ public class main : MonoBehaviour {
 		if(objectName == "btnbacktomenu")
 		{
 			gamestatus = GameStatus.menu;
+			StopCoroutine ("ShowUnlockUI");
 			// Parks the unlock panel at the same y -5 that ShowUnlockUI uses as its hidden
 			// position.
 			trUnlockCar.position = new Vector3(0f, -5f, 15f);
@@ -445,6 +450,7 @@ public class main : MonoBehaviour {
 			tmtruckunlockstars.gameObject.SetActive(true);
 		} else if (CommonFunctions.getGameDictionaryData ("monstertruck" + carNum.ToString () + "locked") == "no") {
 			trBtTGo.gameObject.SetActive (true);
+			StopCoroutine ("ShowUnlockUI");
 			trUnlockCar.gameObject.SetActive (false);
 			trUnlockCar.position = new Vector3(0f, -5f, 15f);
 			tmtruckunlockstars.gameObject.SetActive(false);

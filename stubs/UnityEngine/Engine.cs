@@ -44,7 +44,7 @@ namespace UnityEngine
         {
             Action layout;
             if (!layouts.TryGetValue(name, out layout)) { Debug.Log("Scene '" + name + "' is not laid out"); return; }
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (GameObject go in objects) Destroyed(go);
             objects.Clear();
             routines.Clear();
             doomed.Clear();
@@ -134,9 +134,17 @@ namespace UnityEngine
             go.transform.parent = null;
             foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
             {
-                t.gameObject.destroyed = true;
+                Destroyed(t.gameObject);
                 objects.Remove(t.gameObject);
             }
+        }
+
+        /// <summary>Scripts that woke get OnDestroy as their object goes.</summary>
+        static void Destroyed(GameObject go)
+        {
+            foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().ToList())
+                if (m.awoken) m.Call("OnDestroy");
+            go.destroyed = true;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -146,6 +154,8 @@ namespace UnityEngine
             Step(c);
             return c;
         }
+
+        internal static void StopCoroutine(MonoBehaviour owner, string name) { routines.RemoveAll(c => c.owner == owner && c.name == name); }
 
         static void Step(Coroutine c)
         {
@@ -175,6 +185,7 @@ namespace UnityEngine
     public class Coroutine
     {
         internal MonoBehaviour owner;
+        internal string name;
         internal IEnumerator routine;
         internal float resumeAt;
         internal int frame;

@@ -313,7 +313,10 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
-            return StartCoroutine(Call(methodName, value) as IEnumerator);
+            Coroutine c = StartCoroutine(Call(methodName, value) as IEnumerator);
+            c.name = methodName;
+            return c;
         }
+        public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, methodName); }
     }
 }
