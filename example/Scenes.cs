@@ -281,15 +281,17 @@ public static class Scenes
         return go;
     }
 
-    /// <summary>One object for each tag or name the truck reacts to, and the track pieces.</summary>
+    /// <summary>One object for each tag or name the truck reacts to, a second of each that breaks, and the track pieces.</summary>
     static void Track()
     {
         Piece("nos", "tagnos", 20);
         Piece("nos2", "tagnos2", 25);
         Piece("stone", "stone", 30);
+        Piece("stone2", "stone", 32);
         Piece("brick", "Brick", 35);
         Piece("stuntzone", "tagstunt0", 40);
         Piece("rotateobj", "tagRotateobj", 45);
+        Piece("rotateobj2", "tagRotateobj", 47);
         GameObject rotator = Piece("rotator", "tagrotate", 50);
         rotator.AddComponent<AudioSource>();
         RotateObject rotate = rotator.AddComponent<RotateObject>();
@@ -301,6 +303,7 @@ public static class Scenes
         Piece("container", "tagContainer", 60);
         Piece("crate", "tagC", 65);
         Piece("roof", "roof", 70);
+        Piece("roof2", "roof", 71);
         Piece("roofbeam", "Untagged", 72);
         Piece("mine", "tagGameover", 75);
 

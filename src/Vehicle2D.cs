@@ -432,9 +432,7 @@ public class Vehicle2D : MonoBehaviour
 
             collision.GetComponent<BoxCollider>().enabled = false;
             ObjGamePlay.auDestroysound.Play();
-            // The explosion appears at the first object tagged stone found in the scene, which
-            // need not be the one that was hit.
-            Instantiate(explosion, GameObject.FindGameObjectWithTag("stone").transform.position, transform.rotation);
+            Instantiate(explosion, collision.transform.position, transform.rotation);
             // The collider is switched off before the 0.2 s delayed destroy, so the trigger cannot
             // fire again during that delay.
             Destroy(collision.gameObject, 0.2f);
@@ -460,7 +458,7 @@ public class Vehicle2D : MonoBehaviour
         else if(collision.tag == "tagRotateobj")
         {
             ObjGamePlay.auDestroysound.Play();
-            Instantiate(explosion, GameObject.FindGameObjectWithTag("tagRotateobj").transform.position, transform.rotation);
+            Instantiate(explosion, collision.transform.position, transform.rotation);
             Destroy(collision.gameObject, 0.1f);
         }
         else if (collision.tag == "tagrotate")
@@ -516,7 +514,7 @@ public class Vehicle2D : MonoBehaviour
         else if(other.tag == "roof")
         {
             ObjGamePlay.auDestroysound.Play();
-            Instantiate(explosion, GameObject.FindGameObjectWithTag("roof").transform.position, transform.rotation);
+            Instantiate(explosion, other.transform.position, transform.rotation);
             Destroy(other.gameObject, 0.2f);
         }
     }
@@ -526,7 +524,7 @@ public class Vehicle2D : MonoBehaviour
         if(other.gameObject.tag == "roof")
             {
             ObjGamePlay.auDestroysound.Play();
-            Instantiate(explosion, GameObject.FindGameObjectWithTag("roof").transform.position, transform.rotation);
+            Instantiate(explosion, other.gameObject.transform.position, transform.rotation);
             Destroy(other.gameObject, 0.05f);
         }
         else if (other.gameObject.tag == "tagGameover")

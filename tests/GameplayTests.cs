@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -104,6 +105,13 @@ public class GameplayTests : Play
         Assert.Equal(RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ, Get<Rigidbody>("container").constraints);
         Assert.Equal(100, Get<Rigidbody>("crate").mass);
         Assert.Null(GameObject.Find("roof"));
+    }
+
+    [Fact]
+    public void G4_EachExplosionIsAtThePieceThatWasHitNotTheFirstWithItsTag()
+    {
+        Level(0, 0, "enter stone2", "enter rotateobj2", "exit roof2", "crash roof2");
+        Assert.Equal(new float[] { 32, 47, 71, 71 }, Engine.Objects.Where(o => o.name == "Explosion(Clone)").Select(o => o.transform.position.x));
     }
 
     [Fact]
