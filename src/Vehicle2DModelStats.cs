@@ -116,9 +116,8 @@ public class Vehicle2DModelStats
                 {
                     continue;
                 }
-                // The triangles array holds three indices per triangle, so this is three times the
-                // triangle count.
-                tris += i.sharedMesh.triangles.Length;
+                // The triangles array holds three indices per triangle.
+                tris += i.sharedMesh.triangles.Length / 3;
             }
             return tris;
         }

@@ -159,7 +159,7 @@ public class TrackTests : Play
         Assert.Equal(new[] { "Forward Wheel", "Back Wheel", "Body" }, stats.renderers.Select(r => r.name));
         Assert.Equal(2, stats.meshes.Length);
         Assert.Equal(48, stats.verts);
-        Assert.Equal(156, stats.tris);
+        Assert.Equal(52, stats.tris);
         Assert.Equal(new[] { "Wheel", "Paint" }, stats.materials.Select(m => m.name));
         Assert.Single(stats.animations);
         Assert.Equal(2, stats.textures.Length);
