@@ -80,7 +80,7 @@ public class CommonFunctions : MonoBehaviour {
 		{"level24time","40"},	{"level24star","0"},	{"level24score","0"},	{"level24locked","yes"},
 		{"level25time","35"},	{"level25star","0"},	{"level25score","0"},	{"level25locked","yes"},
 		{"level26time","40"},	{"level26star","0"},	{"level26score","0"},	{"level26locked","yes"},
-		{"level27time","35"},	{"level27star","0"},	{"level27score","5000"},	{"level27locked","yes"},
+		{"level27time","35"},	{"level27star","0"},	{"level27score","0"},	{"level27locked","yes"},
 		{"level28time","50"},	{"level28star","0"},	{"level28score","0"},	{"level28locked","yes"},
 		{"level29time","40"},	{"level29star","0"},	{"level29score","0"},	{"level29locked","yes"},
 
