@@ -394,12 +394,12 @@ public class Vehicle2D : MonoBehaviour
         torque = 40f;
     }
     /// <summary>
-    /// Sets the torque steps but never puts it back to 40, so torque stays at 50 after it ends.
+    /// Sets the torque steps, then puts it back to 40 when it ends.
     /// </summary>
     IEnumerator RigAddForce()
     {
         torque = 300f;
-        GetComponent<Rigidbody>().AddRelativeForce(transform.up * 5000);
+        GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * 5000);
         yield return new WaitForSeconds(0.5f);
         torque = 200f;
         yield return new WaitForSeconds(0.5f);
@@ -407,7 +407,7 @@ public class Vehicle2D : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         torque = 50f;
         yield return new WaitForSeconds(waitTime);
-
+        torque = 40f;
     }
     void OnTriggerEnter(Collider collision)
     {       
@@ -500,11 +500,9 @@ public class Vehicle2D : MonoBehaviour
             rb = other.gameObject.AddComponent<Rigidbody>();
             other.gameObject.GetComponent<Rigidbody>().drag = 6;
             
-            // Each assignment replaces the previous one, so only the three rotation freezes remain
-            // in effect.
             other.gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionX;
-            other.gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ;
-            other.gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;          
+            other.gameObject.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezePositionZ;
+            other.gameObject.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;          
         }
         else if (other.tag == "tagC")
         {

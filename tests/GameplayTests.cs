@@ -102,7 +102,7 @@ public class GameplayTests : Play
         Assert.Null(GameObject.Find("rotateobj"));
         Assert.True(Get<RotateObject>("rotator").enabled);
         Assert.Equal(6, Get<Rigidbody>("container").drag);
-        Assert.Equal(RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ, Get<Rigidbody>("container").constraints);
+        Assert.Equal(RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ, Get<Rigidbody>("container").constraints);
         Assert.Equal(100, Get<Rigidbody>("crate").mass);
         Assert.Null(GameObject.Find("roof"));
     }
