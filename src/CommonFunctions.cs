@@ -26,7 +26,7 @@ public class CommonFunctions : MonoBehaviour {
 		// totalLevelPages uses integer division by 12. For example, 72 / 12 = 6 pages. A count
 		// that is not a multiple of 12 leaves the trailing levels without a page.
 		totalLevels = 72; // Multiples of 12
-		totalLevelPages=(int)(totalLevels/12);
+		totalLevelPages=totalLevels/12;
 
 		totalPhase=6; //total game phases
 		totalBombs=3; // max bomb

@@ -20,7 +20,7 @@ public class Loding : MonoBehaviour {
 	{
 		// Waits 0.2 s before starting the asynchronous load of scene "gameplay".
 		yield return new WaitForSeconds(0.2f);
-		AsyncOperation async = Application.LoadLevelAsync("gameplay");
+		Application.LoadLevelAsync("gameplay");
 		
 	}
 }

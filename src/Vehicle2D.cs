@@ -76,8 +76,8 @@ public class Vehicle2D : MonoBehaviour
     {
         isGameOver = false;
         isLevelCleared = false;
-        goTrailLeft = GameObject.Find("nos_flameL").gameObject;
-        goTrailRight = GameObject.Find("nos_flameR").gameObject;
+        goTrailLeft = GameObject.Find("nos_flameL");
+        goTrailRight = GameObject.Find("nos_flameR");
         goTrailLeft.SetActive(false);
         goTrailRight.SetActive(false);
 
@@ -102,7 +102,7 @@ public class Vehicle2D : MonoBehaviour
         goSideCam = new GameObject[stuntcamcnt];
         for (int i = 0; i < stuntcamcnt; i++)
         {
-            goSideCam[i] = GameObject.Find("cam" + i).gameObject;
+            goSideCam[i] = GameObject.Find("cam" + i);
         }
         objControls = GameObject.Find("controlsUI").GetComponent<controls>();
         ObjGamePlay = GameObject.Find("_scriptObject").GetComponent<gameplay>();

@@ -8,8 +8,7 @@ public class Vehicle2DConctructor : MonoBehaviour
     /// </summary>
     public static void CreateVehicle2D()
     {
-        string name = NewName;
-        GameObject go = new GameObject(name);
+        GameObject go = new GameObject(NewName);
         Rigidbody rigid = go.AddComponent<Rigidbody>();
         go.AddComponent<Vehicle2D>();
         go.AddComponent<Vehicle2DParts>();

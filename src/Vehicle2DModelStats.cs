@@ -17,8 +17,7 @@ public class Vehicle2DModelStats
     {
         get
         {
-            Collider[] colliders = _vehicle.transform.GetComponentsInChildren<Collider>();
-            return colliders;
+            return _vehicle.transform.GetComponentsInChildren<Collider>();
         }
     }
 
@@ -147,8 +146,7 @@ public class Vehicle2DModelStats
     {
         get
         {
-            Animation[] animations = _vehicle.transform.GetComponentsInChildren<Animation>();
-            return animations;
+            return _vehicle.transform.GetComponentsInChildren<Animation>();
         }
     }
 

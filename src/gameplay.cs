@@ -70,7 +70,7 @@ public class gameplay : MonoBehaviour {
 		}
         ObjControls = GameObject.Find("controlsUI").GetComponent<controls>();
         dispLevel = GameObject.Find("CamUI/txt_Level").GetComponent<TextMesh >();
-        GameObject go = GameObject.Find("level" + (main.selectedLevel +1).ToString()+ "/endpos").gameObject;
+        GameObject go = GameObject.Find("level" + (main.selectedLevel +1).ToString()+ "/endpos");
         finishlPos.transform.position = go.transform.position;
         _vehicle = GameObject.Find("player" + main.selectedCar.ToString()).GetComponent<Vehicle2D>();
 		Objwheel = GameObject.Find("Forward Wheel").GetComponent<Wheel2D>();
@@ -171,8 +171,6 @@ public class gameplay : MonoBehaviour {
     
 	public void processButtonsDown(ObserverTouch source) {
 
-		string goButton = source.TouchCollider.name;
-		
 			GameObject go = source.TouchCollider.gameObject;
 			go.GetComponent<Renderer> ().material = matBtnPress;
 			aubutton.Play ();
@@ -338,7 +336,6 @@ public class gameplay : MonoBehaviour {
 
         GameObject.Find("popuplevelcleared/lblScore").GetComponent<TextMesh>().text = "Score\n" + tmGOCash.text;
         GameObject.Find("popuplevelcleared/lblTotalscore").GetComponent<TextMesh>().text = "TotalScore\n" + PlayerPrefs.GetInt("cash");
-        double ms = ObjControls.targetTime - ObjControls.tsTimeLeft.TotalSeconds;
         // The finish time is targetTime minus the time left, both in milliseconds here. For 90000
         // ms with 12000 ms left, _ts is 78000 ms and shows as 01:18.
         TimeSpan _ts = TimeSpan.FromMilliseconds(ObjControls.targetTime -ObjControls.tsTimeLeft.TotalMilliseconds );
@@ -453,7 +450,7 @@ public class gameplay : MonoBehaviour {
         if (CommonFunctions.getGameDictionaryData("monstertruck" + trucknum + "locked") == "yes")
         {
             CommonFunctions.changeGameDictionary("monstertruck" + trucknum + "locked", "no");
-            tmUnlockTruckMsg.text = "congratulations!\nYou have\nunlocked a new\ntruck\n\n" + CommonFunctions.getGameDictionaryData("monstertruck" + trucknum + "name").ToString();
+            tmUnlockTruckMsg.text = "congratulations!\nYou have\nunlocked a new\ntruck\n\n" + CommonFunctions.getGameDictionaryData("monstertruck" + trucknum + "name");
             CommonFunctions.Show_PopUp(PopupunlockTruck);
         }
         else

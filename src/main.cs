@@ -175,7 +175,6 @@ public class main : MonoBehaviour {
 	}
 	public void processButtonsDown(ObserverTouch source)
 	{
-		string objectName = source.TouchCollider.name;
 		GameObject go = source.TouchCollider.gameObject;
 		go.GetComponent<Renderer> ().material = matBtnPress;
 		CommonFunctions.PlaySound(auButton);
@@ -471,7 +470,6 @@ public class main : MonoBehaviour {
 	}
 	public void PopupButtonsDown(ObserverTouch source)
 	{
-		string objectName = source.TouchCollider.name;
 		GameObject go = source.TouchCollider.gameObject;
 		go.GetComponent<Renderer> ().material = matBtnPress;
 		CommonFunctions.PlaySound(auButton);

@@ -97,7 +97,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get; internal set; }
         public bool activeInHierarchy
         {
