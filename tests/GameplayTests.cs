@@ -9,7 +9,7 @@ public class GameplayTests : Play
     static Vehicle2D Truck(int i) { return Get<Vehicle2D>("player" + i); }
 
     [Fact]
-    public void G1_LevelStartsWithItsLabelEnvironmentAndFinishThenLightsThenHudClockAndCamera()
+    public void LevelStartsWithItsLabelEnvironmentAndFinishThenLightsThenHudClockAndCamera()
     {
         string shown = Level(12, 0, "show");
         Assert.Contains("txt_Level: LEVEL: 13", shown);
@@ -28,7 +28,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G1_EachRangeOfTwelveLevelsHasItsEnvironmentAndSky()
+    public void EachRangeOfTwelveLevelsHasItsEnvironmentAndSky()
     {
         Assert.Contains("environment Forest, sky SkyDay", Level(0, 0, "show"));
         Assert.Contains("environment Port, sky SkySea", Level(23, 0, "show"));
@@ -39,7 +39,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G2_HudButtonsDriveBrakeAndTiltTheTruckWithSpeedClamped()
+    public void HudButtonsDriveBrakeAndTiltTheTruckWithSpeedClamped()
     {
         Level(0, 0, Countdown, "press btnGas", "wait 0.2");
         Rigidbody wheel = Get<Rigidbody>("Back Wheel");
@@ -62,7 +62,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G3_WhenTheTimeRunsOutTheGameIsOverAndTheFinishIsRefused()
+    public void WhenTheTimeRunsOutTheGameIsOverAndTheFinishIsRefused()
     {
         CommonFunctions.changeGameDictionary("level0time", "6");
         Assert.Contains("TimeLeft: 00:05", Level(0, 0, Countdown, "show"));
@@ -73,7 +73,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G4_NitroAndBoostRaiseTorqueAndPushTheTruck()
+    public void NitroAndBoostRaiseTorqueAndPushTheTruck()
     {
         string printed = Level(0, 0, "enter nos");
         Assert.Contains("sound: NOS", printed);
@@ -91,7 +91,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G4_ObstaclesBreakFallAndTurnWhenMet()
+    public void ObstaclesBreakFallAndTurnWhenMet()
     {
         Assert.Contains("sound: DestroySound", Level(0, 0, "enter stone"));
         Assert.False(Get<Collider>("stone").enabled);
@@ -108,14 +108,14 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G4_EachExplosionIsAtThePieceThatWasHitNotTheFirstWithItsTag()
+    public void EachExplosionIsAtThePieceThatWasHitNotTheFirstWithItsTag()
     {
         Level(0, 0, "enter stone2", "enter rotateobj2", "exit roof2", "crash roof2");
         Assert.Equal(new float[] { 32, 47, 71, 71 }, Engine.Objects.Where(o => o.name == "Explosion(Clone)").Select(o => o.transform.position.x));
     }
 
     [Fact]
-    public void G4_StuntZoneSwapsToTheStuntCameraAndBack()
+    public void StuntZoneSwapsToTheStuntCameraAndBack()
     {
         Level(0, 0, "enter stuntzone");
         Assert.True(Get<Camera>("cam0").enabled);
@@ -126,7 +126,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G4_CollisionSoundsGoByNameAboveSpeedTwo()
+    public void CollisionSoundsGoByNameAboveSpeedTwo()
     {
         string printed = Level(0, 0, "crash stone 2", "crash stone 2.5", "crash container 3", "crash roofbeam 3");
         Assert.Equal(1, printed.Split("sound: CollisionStone").Length - 1);
@@ -135,7 +135,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G5_FinishGivesStarsAndCashUnlocksTheNextLevelSubmitsTheScoreThenAnAd()
+    public void FinishGivesStarsAndCashUnlocksTheNextLevelSubmitsTheScoreThenAnAd()
     {
         string printed = Level(0, 0, Countdown, "enter Finish", "wait 2.5", "show");
         Assert.Contains("popup popuplevelcleared, 3 stars", printed);
@@ -149,7 +149,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G5_StarsAndCashGoByWholeSecondsLeftAndOnlyABetterCountAddsStars()
+    public void StarsAndCashGoByWholeSecondsLeftAndOnlyABetterCountAddsStars()
     {
         int[] seconds = { 2, 4, 9, 4 }, stars = { 0, 1, 2, 1 }, totalStars = { 0, 1, 2, 2 }, cash = { 0, 100, 300, 400 };
         for (int i = 0; i < seconds.Length; i++)
@@ -162,7 +162,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G5_NextTruckUnlocksAtItsStarNeedOnlyFromTheTruckBelowIt()
+    public void NextTruckUnlocksAtItsStarNeedOnlyFromTheTruckBelowIt()
     {
         PlayerPrefs.SetInt("totalstars", 150);
         Assert.Contains("popup popuplevelcleared", Level(0, 2, "enter Finish", "wait 0.3", "show"));
@@ -178,7 +178,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G6_CrashBurnsTheTruckThenShowsTheFailedPopupThenAnAd()
+    public void CrashBurnsTheTruckThenShowsTheFailedPopupThenAnAd()
     {
         PlayerPrefs.SetInt("cash", 250);
         Level(0, 0, Countdown, "crash mine");
@@ -195,7 +195,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G7_LevelClearedPopupGoesToTheNextLevelRestartsOrGoesHome()
+    public void LevelClearedPopupGoesToTheNextLevelRestartsOrGoesHome()
     {
         Assert.Contains("txt_Level: LEVEL: 5", Level(3, 0, "enter Finish", "wait 0.3", "tap btnLCNext", "wait 0.6", "show"));
         Assert.Contains("txt_Level: LEVEL: 5", Do("enter Finish", "wait 0.3", "tap btnLCRestart", "wait 0.6", "show"));
@@ -203,7 +203,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G7_LevelFailedPopupRestartsOrGoesHome()
+    public void LevelFailedPopupRestartsOrGoesHome()
     {
         Level(2, 0, "crash mine", "wait 2.6", "tap btnLFRestart", "wait 0.6");
         Assert.True(Truck(0).gameObject.activeSelf);
@@ -211,7 +211,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G7_AfterTheLastLevelTheGameEndPopupRatesAndOpensTheLevelList()
+    public void AfterTheLastLevelTheGameEndPopupRatesAndOpensTheLevelList()
     {
         string shown = Level(71, 0, "enter Finish", "wait 0.3", "tap btnLCNext", "wait 0.3", "show", "tap btnGERateus");
         Assert.Contains("popup popupgameend", shown);

@@ -7,7 +7,7 @@ public class MenuTests : Play
     const string ToTrucks = "tap btnPlay", Slide = "wait 2.8", ToLevels = "tap btngotolevels";
 
     [Fact]
-    public void M1_FirstLaunchSeedsTheSaveAndEveryLaunchReadsItBack()
+    public void FirstLaunchSeedsTheSaveAndEveryLaunchReadsItBack()
     {
         string shown = Do("wait 0.1", "show");
         Assert.Equal("yes", PlayerPrefs.GetString("level1locked"));
@@ -30,7 +30,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M2_SoundButtonFlipsIconVolumeAndSetting()
+    public void SoundButtonFlipsIconVolumeAndSetting()
     {
         Assert.Contains("volume 0, sound icon soundOff", Do("tap btnSound", "show"));
         Assert.Equal(0, PlayerPrefs.GetInt("GameSound"));
@@ -39,7 +39,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M3_TruckSelectionShowsLocksAndStarNeedsWithArrowsHiddenAtTheEnds()
+    public void TruckSelectionShowsLocksAndStarNeedsWithArrowsHiddenAtTheEnds()
     {
         string first = Do(ToTrucks, Slide, "show");
         Assert.Contains("buttons: btnbacktomenu btnnextvehicle btngotolevels", first);
@@ -57,7 +57,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M4_LevelPagesSlideMoveTheMarkerAndAreSaved()
+    public void LevelPagesSlideMoveTheMarkerAndAreSaved()
     {
         string shown = Do(ToTrucks, Slide, ToLevels, "wait 1.2", "show");
         Assert.Contains("buttons: btnbacktoTrucks btnnextLevel\n", shown);
@@ -72,7 +72,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M4_LevelTapsAreIgnoredWhileAPageSlides()
+    public void LevelTapsAreIgnoredWhileAPageSlides()
     {
         Do(ToTrucks, Slide, ToLevels, "wait 1.2", "tap btnnextLevel", "tap 0", "tap btnprevLevel");
         string shown = Do("wait 0.8", "show");
@@ -82,7 +82,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M5_AnUnlockedLevelLoadsTheGameWithTheChosenTruck()
+    public void AnUnlockedLevelLoadsTheGameWithTheChosenTruck()
     {
         PlayerPrefs.SetString("monstertruck1locked", "no");
         Relaunch(ToTrucks, Slide, "tap btnnextvehicle", "wait 1", ToLevels, "wait 1.2");
@@ -95,7 +95,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M6_ALockedLevelAsksForAVideoAndBlocksTheMenuUntilAnswered()
+    public void ALockedLevelAsksForAVideoAndBlocksTheMenuUntilAnswered()
     {
         Do(ToTrucks, Slide, ToLevels, "wait 1.2");
         string shown = Do("tap 5", "wait 0.3", "show", "tap btnbacktoTrucks");
@@ -117,7 +117,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M7_LeaderboardShowsWhenSignedInElseConnects()
+    public void LeaderboardShowsWhenSignedInElseConnects()
     {
         Assert.Contains("Google Play: leaderboards", Do("wait 0.1", "tap btnLeaderBoard"));
 
@@ -128,7 +128,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M8_MoreGamesShowsAnAdWhenReadyElseTheNoAdsPopup()
+    public void MoreGamesShowsAnAdWhenReadyElseTheNoAdsPopup()
     {
         Assert.Contains("popup popupnoads", Do("tap btnMoreGames", "wait 0.3", "show"));
         Do("tap btnnoadsback", "wait 0.3");
@@ -139,13 +139,13 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M9_RateOpensTheStore()
+    public void RateOpensTheStore()
     {
         Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=", Do("tap btnRate"));
     }
 
     [Fact]
-    public void M10_BackOpensTheExitPopupOnTheMainMenuOnly()
+    public void BackOpensTheExitPopupOnTheMainMenuOnly()
     {
         Assert.Contains("popup popupexit", Do("back", "wait 0.3", "show"));
         Assert.DoesNotContain("popup", Do("tap btnexitno", "wait 0.3", "show"));

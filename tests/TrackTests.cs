@@ -5,7 +5,7 @@ using Xunit;
 public class TrackTests : Play
 {
     [Fact]
-    public void T1_RotateObjectSpinsOnceEnabledAndPlaysItsSound()
+    public void RotateObjectSpinsOnceEnabledAndPlaysItsSound()
     {
         Level(0, 0, "wait 0.5");
         Assert.Equal(0, At("rotator").eulerAngles.z);
@@ -14,7 +14,7 @@ public class TrackTests : Play
     }
 
     [Fact]
-    public void T2_PointCheckHandsItsPoseToTheSwapPointAndGoes()
+    public void PointCheckHandsItsPoseToTheSwapPointAndGoes()
     {
         Level(0, 0, "enter checkpoint");
         Assert.Equal(new Vector3(80, 0, 0), At("swappoint").position);
@@ -23,7 +23,7 @@ public class TrackTests : Play
     }
 
     [Fact]
-    public void T3_RotateCheckPointTurnsOnceOnly()
+    public void RotateCheckPointTurnsOnceOnly()
     {
         Level(0, 0, "enter turnpoint");
         Assert.Equal(90, At("turnpoint").eulerAngles.z, 3);
@@ -32,7 +32,7 @@ public class TrackTests : Play
     }
 
     [Fact]
-    public void T4_PunchPositionPunchesUpAndPushesThePlayerOn()
+    public void PunchPositionPunchesUpAndPushesThePlayerOn()
     {
         Level(0, 0, "enter nos");
         Rigidbody truck = Get<Rigidbody>("player0");
@@ -45,7 +45,7 @@ public class TrackTests : Play
     }
 
     [Fact]
-    public void T5_LightsFlickerOnAfterTwoSecondsThenThreeOnAndOneAndAHalfOff()
+    public void LightsFlickerOnAfterTwoSecondsThenThreeOnAndOneAndAHalfOff()
     {
         Level(0, 0, "wait 1.5");
         Light[] lights = { Get<Light>("lamp1"), Get<Light>("lamp2") };
@@ -59,7 +59,7 @@ public class TrackTests : Play
     }
 
     [Fact]
-    public void T6_LodingLoadsTheGameplayScene()
+    public void LodingLoadsTheGameplayScene()
     {
         Engine.AddScene("loading", () => new GameObject("Loading").AddComponent<Loding>());
         Engine.Load("loading");
@@ -70,7 +70,7 @@ public class TrackTests : Play
     }
 
     [Fact]
-    public void T7_SpaceMovesTheObjectTenUnitsForwardOverOneSecond()
+    public void SpaceMovesTheObjectTenUnitsForwardOverOneSecond()
     {
         Engine.AddScene("lerp", () => new GameObject("Box").AddComponent<LerpOnSpacebarScript>());
         Engine.Load("lerp");
@@ -100,7 +100,7 @@ public class TrackTests : Play
     }
 
     [Fact]
-    public void V1_BuildsVehiclesWithWheelsOnSuspensionsReadAndWrittenThroughTheJoint()
+    public void BuildsVehiclesWithWheelsOnSuspensionsReadAndWrittenThroughTheJoint()
     {
         GameObject fromPrefab = null;
         Vehicle2D vehicle = Build(v =>
@@ -140,7 +140,7 @@ public class TrackTests : Play
     }
 
     [Fact]
-    public void V2_ModelStatsCountWhatStandsOutsideTheServiceHolder()
+    public void ModelStatsCountWhatStandsOutsideTheServiceHolder()
     {
         Mesh wheelMesh = new Mesh { vertexCount = 20, triangles = new int[60] };
         Vehicle2D vehicle = Build(v =>
