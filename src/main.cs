@@ -195,8 +195,7 @@ public class main : MonoBehaviour {
 			SetLockedTrucks (0);
 			setNextPrevBtns (posindex, GameStatus.carselection);
 			tmTotalStartTruckSel.text = PlayerPrefs.GetInt("totalstars").ToString();
-			// x 21.7 equals campos[0], the first truck.
-			iTween.MoveTo(gameObject, iTween.Hash("x", 21.7, "y", 2.9f, "z", -3f, "time", 1.0f,
+			iTween.MoveTo(gameObject, iTween.Hash("x", campos[0], "y", 2.9f, "z", -3f, "time", 1.0f,
 			                               	"easetype", iTween.EaseType.linear, "islocal", true, "ignoretimescale", true, "oncomplete", "gopos1", "oncompletetarget", gameObject));
 		}
 		else if(objectName == "btnLeaderBoard")
@@ -306,7 +305,7 @@ public class main : MonoBehaviour {
 			goLevelUI.SetActive (false);
 			iTween.RotateTo(gameObject,iTween.Hash("y", 20, "time", 0.5f, 
 			                                       "easetype", iTween.EaseType.linear, "islocal", true,"ignoretimescale", true,"oncompleteparams", goVehicleUI, "oncomplete", "gopos1", "oncompletetarget", gameObject));
-			iTween.MoveTo(gameObject, iTween.Hash("x", 21.7f, "y", 2.9, "z", 0.78f, "time", 0.5f, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncompleteparams", goVehicleUI, "oncomplete", "showTrucks", "oncompletetarget", gameObject));
+			iTween.MoveTo(gameObject, iTween.Hash("x", campos[0], "y", 2.9, "z", 0.78f, "time", 0.5f, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncompleteparams", goVehicleUI, "oncomplete", "showTrucks", "oncompletetarget", gameObject));
 		}
 		else if (objectName == "btnnextLevel"){
 			if(nextPage < CommonFunctions.totalLevelPages - 1)
@@ -397,7 +396,7 @@ public class main : MonoBehaviour {
 		case GameStatus.carselection:
 			goMenuUI.SetActive(false);
 			goLevelUI.SetActive (false);
-			iTween.MoveTo(gameObject, iTween.Hash("x", 21.7f, "y", 2.9, "z", 0.78, "time", 1.0f, "ignoretimescale", true,
+			iTween.MoveTo(gameObject, iTween.Hash("x", campos[0], "y", 2.9, "z", 0.78, "time", 1.0f, "ignoretimescale", true,
                                                  "easetype", iTween.EaseType.linear));
 			iTween.RotateTo(gameObject, iTween.Hash("y", 20, "time", 1.2f, "easetype", iTween.EaseType.linear, "islocal", true, "ignoretimescale", true, "oncompleteparams", goVehicleUI, "oncomplete", "showTrucks", "oncompletetarget", gameObject));
 			break;
